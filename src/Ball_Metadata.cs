@@ -70,7 +70,7 @@ public class Ball_Metadata
         int[] config_status_arr = CommonUtil.tointarray(ball_config_str, ',');
         int config_status_count = config_status_arr.Length;
 
-        if (config_status_count == 0)
+        if (string.IsNullOrEmpty(ball_config_str))
         {//old user first upgrade
             for (int i = 0; i < initial_unlock_arr.Length; i++)
             {

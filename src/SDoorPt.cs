@@ -10,6 +10,7 @@ public class SDoorPt : MonoBehaviour
 
 public enum SDoorType : int
 {
+    NOT_SET = -1,
     DOOR_NEGATIVE = 0,
     TOTAL_AVERAGE = 1,
     TOTAL_BEST = 2,
