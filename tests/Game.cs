@@ -17,6 +17,7 @@ static class Game
         string data = Path.Combine(Path.GetTempPath(), "ball-runner-tests-" + Environment.ProcessId);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
         CacheCenter.cache_hierarchy_init();
+        Scenes.register();
     }
 
     public static void fresh()
@@ -38,6 +39,20 @@ static class Game
         sphere.AddComponent<MeshRenderer>().sharedMaterials = new Material[] { new Material(Shader.Find("Standard")) };
         Ball_Metadata.original_sphere_model = sphere;
         Ball_Metadata.original_model_light_model = new Material(Shader.Find("Standard"));
+    }
+
+    /// <summary>
+    /// Types the example's commands, as a player would, and gives what they print.
+    /// </summary>
+    public static string play(params string[] commands)
+    {
+        return output(() =>
+        {
+            foreach (string command in commands)
+            {
+                Program.execute(command);
+            }
+        });
     }
 
     public static string output(Action action)

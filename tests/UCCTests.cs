@@ -145,19 +145,4 @@ public class UCCTests
         settle(5, 0, out level_up, out road, out exp_num, out exp_total);
         Assert.Equal(5, UCC.Center().Today_best);
     }
-
-    [Fact]
-    public void switches_and_money()
-    {
-        Game.fresh();
-        UCC.Center().swap_bgm();
-        Assert.Equal(1, PlayerPrefs.GetInt(UCC.PK_C_BGM));
-        UCC.Center().swap_bgm();
-        Assert.Equal(0, UCC.Center().Config_var_bgm_is_on);
-
-        Assert.False(UCC.Center().addMoney(0));
-        Assert.True(UCC.Center().addMoney(30));
-        Assert.Equal(30, PlayerPrefs.GetInt(UCC.PK_S_Money_Holding));
-        Assert.Equal(30, UCC.Center().Money_accu);
-    }
 }

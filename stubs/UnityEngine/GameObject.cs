@@ -10,7 +10,10 @@ namespace UnityEngine
 {
     public class GameObject : Object
     {
-        internal static readonly List<GameObject> live = new List<GameObject>();
+        /// <summary>
+        /// The scene's objects, inactive ones too, for the host to look at.
+        /// </summary>
+        public static readonly List<GameObject> live = new List<GameObject>();
 
         public string tag = "Untagged";
         internal readonly List<Component> components = new List<Component>();

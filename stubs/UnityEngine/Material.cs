@@ -11,7 +11,7 @@ namespace UnityEngine
         public Shader shader;
         public Color color = Color.white;
         public Texture mainTexture;
-        internal readonly Dictionary<int, float> floats = new Dictionary<int, float>();
+        public readonly Dictionary<int, float> floats = new Dictionary<int, float>();
 
         public Material(Shader shader)
         {
