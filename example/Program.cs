@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -63,9 +64,11 @@ public static class Program
         switch (words[0])
         {
             case "frames":
+                // Frames pass in real time, 60 a second as on a phone, so a request has time to return.
                 for (int i = int.Parse(words[1]); i > 0; i--)
                 {
                     Engine.frame();
+                    Thread.Sleep(1000 / 60);
                 }
                 break;
             case "send":
