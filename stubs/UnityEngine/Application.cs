@@ -32,9 +32,7 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        Chinese = 6,
-        English = 10,
-        Unknown = 43
+        English = 10
     }
 
     public static class Debug

@@ -44,11 +44,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276
+        DownArrow = 274
     }
 
     public static class Screen
