@@ -57,12 +57,20 @@ static class Game
 
     public static string output(Action action)
     {
+        return output(writer => action());
+    }
+
+    /// <summary>
+    /// The action sees what it has printed so far.
+    /// </summary>
+    public static string output(Action<StringWriter> action)
+    {
         StringWriter writer = new StringWriter();
         TextWriter previous = Console.Out;
         Console.SetOut(writer);
         try
         {
-            action();
+            action(writer);
         }
         finally
         {

@@ -21,19 +21,17 @@ public class ScoreReportTests
     static string run_and_settle(int barrier_index, int frames = 300)
     {
         // One capture for the whole wait, as the server prints from its own thread.
-        System.IO.StringWriter output = new System.IO.StringWriter();
-        System.IO.TextWriter previous = Console.Out;
-        Console.SetOut(output);
-        foreach (string command in new[] { "send portal portal_change_mode 2", "frames 1", "touch Barrier " + barrier_index, "scene portal" })
+        return Game.output(output =>
         {
-            Program.execute(command);
-        }
-        for (int i = 0; i < frames && !output.ToString().Contains("native: maxscore_updated"); i++)
-        {
-            Program.execute("frames 1");
-        }
-        Console.SetOut(previous);
-        return output.ToString();
+            foreach (string command in new[] { "send portal portal_change_mode 2", "frames 1", "touch Barrier " + barrier_index, "scene portal" })
+            {
+                Program.execute(command);
+            }
+            for (int i = 0; i < frames && !output.ToString().Contains("native: maxscore_updated"); i++)
+            {
+                Program.execute("frames 1");
+            }
+        });
     }
 
     [Fact]
