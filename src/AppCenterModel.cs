@@ -62,7 +62,7 @@ public static class AppCenterModel
             // With no round to settle, the animation starts and ends at the current ratio and
             // money, and the last argument is 0.
             Native_Manager.N_round_end_ani(
-                0, exp_ratio, newExpNum, ExpTotal, 0, Value, 0);
+                exp_ratio, exp_ratio, newExpNum, ExpTotal, Value, Value, 0);
         }
 
         Road_Metadata.m_road = m_road;

@@ -26,6 +26,7 @@ public class Ball_Metadata
     {
         if(UCC.Center().needs_upgrade_from_v1){
             upgrade_from_v1(); //2.3.1 old user upgrade
+            UCC.Center().needs_upgrade_from_v1 = false; // later entries read the v2 keys written here
         }else {
             read_config_v2();
         }
@@ -62,6 +63,7 @@ public class Ball_Metadata
             current_ball_md = find_ball_by_id(current_ball_id);
         }
         current_ball_index = current_ball_md.mdc_index; //calculate ball index
+        UCC.Center().set_int(PK_BALL_PATTERN_ID, current_ball_id);
 
         Debug.Log("upgrade_from_v1 : " + current_ball_id);
 

@@ -33,7 +33,7 @@ public class PortalJobTests
 
         string output = Game.play("frames 1");
         Assert.Contains("native: register_important_params(0.2509804, 0.76862746, 1)\nnative: refresh_params(100)\n"
-            + "native: portal_ui_create()\nnative: round_end_ani(0, 0, 0, 0, 0, 45, 0)", output);
+            + "native: portal_ui_create()\nnative: round_end_ani(0, 0, 0, 0, 45, 45, 0)", output);
         Assert.Contains("native: ball_list_refresh(\"1,1,1,0,0,0\")", output);
         Assert.Contains("native: update_statistics(45, 0, 0, 0, 0, 0)\nnative: ball_update_selected(2)\n"
             + "native: road_update_selected(2)\nnative: config_sound_changed(0, 0)", output);
@@ -53,6 +53,9 @@ public class PortalJobTests
         string output = Game.play(enter);
         Assert.Contains("native: ball_list_refresh(\"1,1,0,1,0,0\")", output);
         Assert.Contains("native: ball_update_selected(1)", output);
+
+        Game.play("send portal change_ball_pattern 3");
+        Assert.Contains("native: ball_update_selected(3)", Game.play(enter));
     }
 
     [Fact]
