@@ -387,7 +387,7 @@ public class UCC
         this.Round_count += 1;
 
         // Accumulated 300 over 4 rounds gives 75.
-        this.Avg_score = (float)this.Accu_score / (float)this.Round_count;
+        this.Avg_score = (float)this.Accu_score / this.Round_count;
 
         // 计算角色经验
         float newExpRatio = 0;
@@ -433,11 +433,11 @@ public class UCC
 
     /// <summary>
     /// Builds cumulative thresholds from the first 30 config entries and finds j with arrLevel[j]
-    /// &lt;= ss &lt; arrLevel[j+1], giving progress within that span. With entries 10, 20, 30, the
-    /// thresholds are 10, 30, 60, and ss = 40 gives j = 1, ExpTotal 30, newExpNum 10 and a ratio of
-    /// about 0.333. The config must hold at least 30 entries.
+    /// &lt;= total_score &lt; arrLevel[j+1], giving progress within that span. With entries 10, 20,
+    /// 30, the thresholds are 10, 30, 60, and total_score = 40 gives j = 1, ExpTotal 30, newExpNum 10
+    /// and a ratio of about 0.333. The config must hold at least 30 entries.
     /// </summary>
-    private int cal_player_level_by_total_score(int ss, ref float expRatio, ref int newExpNum, ref int ExpTotal)
+    private int cal_player_level_by_total_score(int total_score, ref float expRatio, ref int newExpNum, ref int ExpTotal)
     {
         int[] exp = GameMetadata.player_exp_config;
         int[] arrLevel = new int[30];
@@ -451,7 +451,7 @@ public class UCC
 
         int total = arrLevel[29];
         // At or beyond the final threshold, the level is capped at 29 with zero progress.
-        if (ss >= total)
+        if (total_score >= total)
         {
             ExpTotal = total;
             newExpNum = 0;
@@ -460,7 +460,7 @@ public class UCC
         }
         // At or below the first threshold, including an exact match, the result is level 0 with
         // zero progress.
-        if (ss <= arrLevel[0])
+        if (total_score <= arrLevel[0])
         {
             ExpTotal = 0;
             newExpNum = 0;
@@ -469,17 +469,17 @@ public class UCC
         }
         for (int j = 0; j < 29; j++)
         {
-            int valuer1 = arrLevel[j];
-            int valuer2 = arrLevel[j + 1];
-            float mindis = (valuer2 - valuer1) * 1.0f;
+            int level_start = arrLevel[j];
+            int level_end = arrLevel[j + 1];
+            float span = (level_end - level_start) * 1.0f;
 
-            if (valuer1 <= ss && ss < valuer2)
+            if (level_start <= total_score && total_score < level_end)
             {
-                // The 10000 factors cancel, so the ratio is (ss - valuer1) / span and lies in [0,
-                // 1).
-                expRatio = ((ss - valuer1) * 10000f) / mindis / 10000f;
-                ExpTotal = valuer2 - valuer1;
-                newExpNum = ss - valuer1;
+                // The 10000 factors cancel, so the ratio is (total_score - level_start) / span and
+                // lies in [0, 1).
+                expRatio = ((total_score - level_start) * 10000f) / span / 10000f;
+                ExpTotal = level_end - level_start;
+                newExpNum = total_score - level_start;
                 return j;
             }
         }
