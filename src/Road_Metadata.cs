@@ -16,15 +16,15 @@ public static class Road_Metadata
     {
 
 
-        road_current_index = UCC.Center().get_int("road_pattern");
-        String road_conf_str = UCC.Center().get_string("road_config");
+        road_current_index = UCC.Center().get_int(UCC.PK_ROAD_PATTERN);
+        String road_conf_str = UCC.Center().get_string(UCC.PK_ROAD_CONFIG);
         if (road_conf_str == null || string.Empty.Equals(road_conf_str))
         {//first device -- 1st time run this version -- upgrade
             road_config_list = new int[road_pattern_count];
             for(int i = 0; i < road_pattern_count; ++i)
             {
-                int status_i = GameMetadata.player_exp_config[i];
-                if (status_i == 0)
+                int exp_i = GameMetadata.player_exp_config[i];
+                if (exp_i == 0)
                 {
                     road_config_list[i] = 1;
                 } else
@@ -33,8 +33,7 @@ public static class Road_Metadata
                 }
                
             }
-            String ccc = CommonUtil.intarraytostring(road_config_list, ',');
-            UCC.Center().set_string("road_config", ccc);
+            UCC.Center().set_string(UCC.PK_ROAD_CONFIG, CommonUtil.intarraytostring(road_config_list, ','));
         } else
         {
             road_config_list = CommonUtil.tointarray(road_conf_str, ',');
@@ -61,7 +60,7 @@ public static class Road_Metadata
 
         road_current_index = index;
         //update preference
-        UCC.Center().set_int("road_pattern", road_current_index);
+        UCC.Center().set_int(UCC.PK_ROAD_PATTERN, road_current_index);
         //change UI
         String txtName = "road_patterns/road_pattern_" + (index + 1);
         UnityEngine.Object instance = Resources.Load(txtName);
@@ -85,8 +84,7 @@ public static class Road_Metadata
                 road_config_list[i] = 0;
             }
         }
-        String nnn = CommonUtil.intarraytostring(road_config_list, ',');
-        UCC.Center().set_string("road_config", nnn);
+        UCC.Center().set_string(UCC.PK_ROAD_CONFIG, CommonUtil.intarraytostring(road_config_list, ','));
         change_road_index(newIndex);
     }
 }
