@@ -197,19 +197,19 @@ public class Ball_Metadata
             return -1;
         }
 
-        int unlock_Cost = UCC.Center().Unlock_cost;
-        if (unlock_Cost < 0)
+        int unlock_cost = UCC.Center().Unlock_cost;
+        if (unlock_cost < 0)
         {
-            unlock_Cost = 100;
+            unlock_cost = 100;
         }
 
-        if (UCC.Center().Money_holding < unlock_Cost)
+        if (UCC.Center().Money_holding < unlock_cost)
         {
             Native_Manager.N_ball_unlocked(-1);
             return -1;
         }
 
-        UCC.Center().Money_holding = UCC.Center().Money_holding - unlock_Cost;
+        UCC.Center().Money_holding = UCC.Center().Money_holding - unlock_cost;
         // ok change model and config!
         config_list[index].unlock_status = 1;
         String cfg_str = cal_unlock_status_str();
@@ -235,12 +235,11 @@ public class Ball_Metadata
                 locked_balls_count++;
             }
         }
-        int max_count = locked_balls_count;
-        if (max_count == 0)
+        if (locked_balls_count == 0)
         { //already full!
             return -1;
         }
-        int r = UnityEngine.Random.Range(0, max_count);
+        int r = UnityEngine.Random.Range(0, locked_balls_count);
         return locked_balls[r];
     }
 
@@ -253,46 +252,46 @@ public class Ball_Metadata
         {
             return null;
         }
-        int[] aa = new int[count];
+        int[] status_arr = new int[count];
         for (int i = 0; i < count; i++)
         {
-            aa[i] = config_list[i].unlock_status;
+            status_arr[i] = config_list[i].unlock_status;
         }
-        return aa;
+        return status_arr;
     }
 
 
 
 
     /////////////////////// tool method /////////////
-    private static void cal_metadata(String ss)
+    private static void cal_metadata(String config_str)
     {
-        if (string.IsNullOrEmpty(ss))
+        if (string.IsNullOrEmpty(config_str))
         {
             return;
         }
         config_list = new List<BallMDC>();
-        System.IO.StringReader stringReader = new System.IO.StringReader(ss);
-        int cci = 0;
+        System.IO.StringReader stringReader = new System.IO.StringReader(config_str);
+        int line_index = 0;
         while (true)
         {
-            string _sone = stringReader.ReadLine();
-            if (string.IsNullOrEmpty(_sone))
+            string line = stringReader.ReadLine();
+            if (string.IsNullOrEmpty(line))
             {
                 break;
             }
-            string[] item_a = _sone.Split(',');
+            string[] items = line.Split(',');
             BallMDC mdc = new BallMDC();
-            mdc.mdc_index = cci;
-            mdc.idint = int.Parse(item_a[0]);
-            mdc.main_type = int.Parse(item_a[1]);
-            mdc.model_name = item_a[2];
-            mdc.texture_name = item_a[3];
-            mdc.ui_name = item_a[4];
-            mdc.rare_type = item_a[5];
+            mdc.mdc_index = line_index;
+            mdc.idint = int.Parse(items[0]);
+            mdc.main_type = int.Parse(items[1]);
+            mdc.model_name = items[2];
+            mdc.texture_name = items[3];
+            mdc.ui_name = items[4];
+            mdc.rare_type = items[5];
             mdc.unlock_status = 0;
             config_list.Add(mdc);
-            cci++;
+            line_index++;
         }
         ball_pattern_count = config_list.Count;
     }
@@ -334,25 +333,24 @@ public class Ball_Metadata
     }
 
 
-    private static void syn_unlock_status_by_str(String ss)
+    private static void syn_unlock_status_by_str(String status_str)
     {
-        string[] aa = ss.Split(',');
-        int count = aa.Length;
+        string[] items = status_str.Split(',');
+        int count = items.Length;
         for (int i = 0; i < count; i += 2)
         {
-            int aa_ball_id = int.Parse(aa[i]);
-            int aa_ball_status = int.Parse(aa[i + 1]);
-            BallMDC tageMdc = find_ball_by_id(aa_ball_id);
-            if (tageMdc != null)
+            int ball_id = int.Parse(items[i]);
+            int ball_status = int.Parse(items[i + 1]);
+            BallMDC target_md = find_ball_by_id(ball_id);
+            if (target_md != null)
             {
-                tageMdc.unlock_status = aa_ball_status;
+                target_md.unlock_status = ball_status;
             }
         }
     }
 
     private static int find_data_index_by_texture_name(String txtName)
     {
-        int apply = -1;
         int count = config_list.Count;
         for (int i = 0; i < count; i++)
         {
@@ -362,7 +360,7 @@ public class Ball_Metadata
                 return i;
             }
         }
-        return apply;
+        return -1;
     }
 
 
@@ -400,11 +398,11 @@ public class Ball_Metadata
         }
 
         current_ball_model_obj = original_sphere_model;
-        Material sphereMM = original_sphere_model.GetComponent<MeshRenderer>().sharedMaterials[0];
+        Material sphereMaterial = original_sphere_model.GetComponent<MeshRenderer>().sharedMaterials[0];
         String path = "ball_patterns/" + txtName;
         UnityEngine.Object instance = Resources.Load(path);
         Texture newTexture = instance as Texture;
-        sphereMM.mainTexture = newTexture;
+        sphereMaterial.mainTexture = newTexture;
     }
 
 
@@ -422,7 +420,7 @@ public class Ball_Metadata
 
         current_ball_model_obj = instance as GameObject;
 
-        Material original_materialcc = original_sphere_model.GetComponent<MeshRenderer>().sharedMaterials[0];
-        original_model_light_model.color = original_materialcc.color;
+        Material original_material = original_sphere_model.GetComponent<MeshRenderer>().sharedMaterials[0];
+        original_model_light_model.color = original_material.color;
     }
 }
