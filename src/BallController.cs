@@ -54,7 +54,6 @@ public class BallController : MonoBehaviour
 
     private void update_mouse_event()
     {
-        float h = Screen.height;
         if ( Input.GetMouseButtonDown(0) )
         {
 			game_manager.swap_player_position();
@@ -144,12 +143,10 @@ public class BallController : MonoBehaviour
 
     void collide_barrier(Collider other)
     {
-        GameObject obj_player = game_manager.camObj;
+        GameObject cam_obj = game_manager.camObj;
         CommonVars.cam_shake_amplitude = 0.05f;
-        CommonVars.cam_pos_when_dead = obj_player.transform.position;
+        CommonVars.cam_pos_when_dead = cam_obj.transform.position;
         CommonVars.cam_T_when_dead = game_manager.current_camera_T;
-
-        UnityEngine.Quaternion quat = obj_player.transform.rotation;
 
         // Marks death for other scripts; CameraTracking pauses the music on it.
         CommonVars.isDead = true;
@@ -207,7 +204,7 @@ public class BallController : MonoBehaviour
 
         if (dead_explosion)
         {
-            ParticleSystem ps = GameObject.Instantiate(dead_explosion) as ParticleSystem;
+            ParticleSystem ps = GameObject.Instantiate(dead_explosion);
             ps.gameObject.SetActive(true);
             newDeadExplo = ps;
             Vector3 ballPos = this.transform.position;
@@ -245,7 +242,7 @@ public class BallController : MonoBehaviour
                 newMoneyExplo = null;
             }
 
-            ParticleSystem ps_money_copy = GameObject.Instantiate(ps_money) as ParticleSystem;
+            ParticleSystem ps_money_copy = GameObject.Instantiate(ps_money);
             ps_money_copy.gameObject.SetActive(true);
             newMoneyExplo = ps_money_copy;
 
@@ -293,8 +290,8 @@ public class BallController : MonoBehaviour
     void startTextAni()
     {
         // The tip sits at 20% of the screen height from its anchor.
-        float yStart2 = Screen.height * 0.2f;
-        door_tip_text.rectTransform.anchoredPosition = new Vector3(0, yStart2, 0);
+        float yStart = Screen.height * 0.2f;
+        door_tip_text.rectTransform.anchoredPosition = new Vector3(0, yStart, 0);
 
         door_tip_text.gameObject.SetActive(true);
 

@@ -20,11 +20,11 @@ public class CameraTracking : MonoBehaviour
         if (UCC.Center().Config_var_bgm_is_on == 0)
         {
             // The integer Range excludes its maximum, so tracks 01 to 04 can be picked.
-            int rnd_mspot = Random.Range(1, 5);
-            string filename = "Sounds/GameMusic_0" + rnd_mspot;
+            int track_number = Random.Range(1, 5);
+            string filename = "Sounds/GameMusic_0" + track_number;
             AudioClip clip = (AudioClip)Resources.Load(filename, typeof(AudioClip));
 
-            _bgm_sound_src = (this.gameObject.AddComponent<AudioSource>() as AudioSource);
+            _bgm_sound_src = this.gameObject.AddComponent<AudioSource>();
             _bgm_sound_src.loop = true;
             _bgm_sound_src.volume = 1;
             _bgm_sound_src.clip = clip;
@@ -42,21 +42,21 @@ public class CameraTracking : MonoBehaviour
         {
             string filename_explo = "Sounds/explosion";
             AudioClip clip1 = (AudioClip)Resources.Load(filename_explo, typeof(AudioClip));
-            _dead_sound_src = (this.gameObject.AddComponent<AudioSource>() as AudioSource);
+            _dead_sound_src = this.gameObject.AddComponent<AudioSource>();
             _dead_sound_src.loop = false;
             _dead_sound_src.volume = 1;
             _dead_sound_src.clip = clip1;
 
             string filename_door = "Sounds/se_door";
             AudioClip clip2 = (AudioClip)Resources.Load(filename_door, typeof(AudioClip));
-            _door_src = (this.gameObject.AddComponent<AudioSource>() as AudioSource);
+            _door_src = this.gameObject.AddComponent<AudioSource>();
             _door_src.loop = false;
             _door_src.volume = 1;
             _door_src.clip = clip2;
 
             string filename_money = "Sounds/se_mondy_eat";
             AudioClip clip3 = (AudioClip)Resources.Load(filename_money, typeof(AudioClip));
-            _money_eat_src = (this.gameObject.AddComponent<AudioSource>() as AudioSource);
+            _money_eat_src = this.gameObject.AddComponent<AudioSource>();
             _money_eat_src.loop = false;
             _money_eat_src.volume = 1;
             _money_eat_src.clip = clip3;
