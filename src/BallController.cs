@@ -173,7 +173,7 @@ public class BallController : MonoBehaviour
         // qualify.
         int range_check = (int)Mathf.Floor(previous_best * 0.7f);
 
-        if (CommonVars.reborn_change_used)
+        if (CommonVars.reborn_chance_used)
         {
             // The 1.8 s delay lets the explosion and death sound play before leaving.
             Invoke("exit_game_scene", 1.8f);
@@ -191,7 +191,7 @@ public class BallController : MonoBehaviour
                 if (barrier_index <= previous_best && barrier_index >= range_check)
                 {
                     // The flag is set now, so only one revival is granted per run.
-                    CommonVars.reborn_change_used = true;
+                    CommonVars.reborn_chance_used = true;
                     // 允许重生 + 记录数据
                     Invoke("reborn_session_start", 1.8f);
                 }

@@ -49,5 +49,5 @@ public static class CommonVars
     /// BallController sets this when it grants a revival, and any later death exits instead of
     /// offering another.
     /// </summary>
-    public static bool reborn_change_used = false;
+    public static bool reborn_chance_used = false;
 }

@@ -26,7 +26,7 @@ public class mmm : MonoBehaviour
         // A new run: the flags of the last one would otherwise leave it dead or paused.
         CommonVars.isDead = false;
         CommonVars.game_is_paused = false;
-        CommonVars.reborn_change_used = false;
+        CommonVars.reborn_chance_used = false;
         current_distance = 0;
     }
 

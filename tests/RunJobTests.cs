@@ -50,7 +50,7 @@ public class RunJobTests
         Assert.Contains("native: reborn_session_start(15)", output);
         Assert.DoesNotContain("scene: portal", output);
         Assert.True(CommonVars.game_is_paused);
-        Assert.True(CommonVars.reborn_change_used);
+        Assert.True(CommonVars.reborn_chance_used);
 
         // Below 70% of the daily best there is no revival.
         Assert.Contains("scene: portal", Game.play("scene main", "frames 1", "touch Barrier 13", "frames 110"));
