@@ -58,11 +58,11 @@ public static class AppCenterModel
             float exp_ratio = UCC.Center().Exp_ratio;
             int ExpTotal = 0;
             int newExpNum = 0;
-            int Value = UCC.Center().Money_holding;
+            int money = UCC.Center().Money_holding;
             // With no round to settle, the animation starts and ends at the current ratio and
             // money, and the last argument is 0.
             Native_Manager.N_round_end_ani(
-                exp_ratio, exp_ratio, newExpNum, ExpTotal, Value, Value, 0);
+                exp_ratio, exp_ratio, newExpNum, ExpTotal, money, money, 0);
         }
 
         Road_Metadata.m_road = m_road;
@@ -108,10 +108,10 @@ public static class AppCenterModel
 
         // After a level-up the bar animates from 0 to the new level's ratio.
         float exp_ratio = UCC.Center().Exp_ratio;
-        int Value = UCC.Center().Money_holding; // 当前金钱数
+        int money = UCC.Center().Money_holding; // 当前金钱数
 
         Native_Manager.N_round_end_ani(
-            original_ratio, exp_ratio, newExpNum, ExpTotal, previousMoney, Value, 1);
+            original_ratio, exp_ratio, newExpNum, ExpTotal, previousMoney, money, 1);
 
         if (levelUpFlag)
         {

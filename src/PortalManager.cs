@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -121,10 +120,10 @@ public class PortalManager : MonoBehaviour
     //android callback
     public void add_germ_after_watch_video(String param)
     {
-        int prim = UCC.Center().Money_holding;
+        int previous_money = UCC.Center().Money_holding;
         UCC.Center().addMoney(30);
         int after = UCC.Center().Money_holding;
-        Native_Manager.N_money_add_ani(prim, after, 1);
+        Native_Manager.N_money_add_ani(previous_money, after, 1);
     }
 
 
@@ -389,9 +388,8 @@ public class PortalManager : MonoBehaviour
         {
             return R;
         }
-        float finaleta = R - x;
-        float finalx = Mathf.Sqrt(R * R - finaleta * finaleta);
-        return finalx;
+        float rest = R - x;
+        return Mathf.Sqrt(R * R - rest * rest);
     }
 
 
@@ -406,9 +404,7 @@ public class PortalManager : MonoBehaviour
         float tt = (x - x1) / xw;
         float r = tween_circle_easeOut(tt, 1f);
 
-        float dr = (y1 + r * yh);
-
-        return dr;
+        return y1 + r * yh;
     }
 
 }
