@@ -25,9 +25,7 @@ public static class RunMathUtil
             t = 1;
         }
 
-        float basev = Mathf.Pow(1 - t, 2) * p0 + 2 * t * (1 - t) * p1 + Mathf.Pow(t, 2) * p2;
-
-        return basev;
+        return Mathf.Pow(1 - t, 2) * p0 + 2 * t * (1 - t) * p1 + Mathf.Pow(t, 2) * p2;
     }
 
 
